@@ -15,7 +15,7 @@ namespace BelvaTo.Common
         {
             try
             {
-                string filePath = string.Format(@"{0}\log.dat", Environment.CurrentDirectory);
+                string filePath = Path.Combine(Environment.CurrentDirectory, "log.dat");
                 if (File.Exists(filePath) && string.Format("{0:yyyyMMdd}", DateTime.Now) != string.Format("{0:yyyyMMdd}", File.GetLastWriteTime(filePath)))
                 {
                     File.WriteAllText(filePath, string.Format("{0:yyyyMMddHHmmss} {1} {2}{3}", DateTime.Now, level.ToString(), str, Environment.NewLine), Encoding.Default);
