@@ -281,7 +281,8 @@ namespace BelvaTo
                     else
                     {
                         this.notifyIcon1.Visible = false;
-                        Application.Exit();
+                        // Application.Exit から呼ばれたときは再び呼ばない (Mono では再入して無限に呼び出される)
+                        if (e.CloseReason != CloseReason.ApplicationExitCall) Application.Exit();
                     }
                 }
             }
