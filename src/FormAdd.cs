@@ -42,6 +42,16 @@ namespace BelvaTo
         }
         #endregion
 
+        /// <summary>
+        /// ホスト名が一致するホスト設定の行を返します
+        /// </summary>
+        /// <param name="hostName"></param>
+        /// <returns></returns>
+        private DataRow[] SelectHost(string hostName)
+        {
+            return this.HostList.Select(string.Format("HostName = '{0}'", hostName));
+        }
+
         #region -------------------- Constructor --------------------
         public FormAdd(Form1 owner, string hostName)
         {
@@ -51,7 +61,7 @@ namespace BelvaTo
             this._hostName = hostName;
 
             // 編集時は対象のホスト設定を表示する
-            foreach (DataRow row in this.HostList.Select(string.Format("HostName = '{0}'", this._hostName)))
+            foreach (DataRow row in this.SelectHost(this._hostName))
             {
                 this.txtSubDomain.Text = row["SubDomain"].ToString();
                 this.txtDomain.Text = row["Domain"].ToString();
@@ -96,7 +106,7 @@ namespace BelvaTo
             {
                 errorMessage = "IPアドレスを正しく入力してください。";
             }
-            else if (hostName != this._hostName && this.HostList.Select(string.Format("HostName = '{0}'", hostName)).Length > 0)
+            else if (hostName != this._hostName && this.SelectHost(hostName).Length > 0)
             {
                 errorMessage = string.Format("[{0}] は既に登録されています。", hostName);
             }
@@ -107,7 +117,7 @@ namespace BelvaTo
             }
 
             // 新規作成時は行を追加、編集時は対象の行を更新
-            DataRow[] rows = this.HostList.Select(string.Format("HostName = '{0}'", this._hostName));
+            DataRow[] rows = this.SelectHost(this._hostName);
             DataRow row = rows.Length > 0 ? rows[0] : this.HostList.NewRow();
             row["HostName"] = hostName;
             row["SubDomain"] = subDomain != string.Empty ? (object)subDomain : DBNull.Value;

@@ -64,7 +64,8 @@ namespace BelvaTo.Common
         {
             StringBuilder response = new StringBuilder();
             byte[] buf = new byte[1024];
-            while (!response.ToString().Replace("\r", string.Empty).TrimEnd().EndsWith(Defines.COMMAND_EOF_STRING))
+            string message = string.Empty;
+            while (!message.EndsWith(Defines.COMMAND_EOF_STRING))
             {
                 int readLength = stream.Read(buf, 0, buf.Length);
                 if (readLength == 0)
@@ -72,8 +73,8 @@ namespace BelvaTo.Common
                     throw new IOException("サーバーとの接続が切断されました。");
                 }
                 response.Append(Encoding.UTF8.GetString(buf, 0, readLength));
+                message = response.ToString().Replace("\r", string.Empty).TrimEnd();
             }
-            string message = response.ToString().Replace("\r", string.Empty).TrimEnd();
             message = message.Substring(0, message.Length - Defines.COMMAND_EOF_STRING.Length).Trim();
             return new DiceResponse(Convert.ToInt32(message.Substring(0, 3)), message);
         }
