@@ -267,9 +267,10 @@ namespace BelvaTo
             {
                 if (this._isSystemShutDown)
                 {
+                    this.AppDbFromXml.WriteXml(Utils.GetAppDbPath(), System.Data.XmlWriteMode.WriteSchema);
                     this.backgroundWorker1.Dispose();
                     this.notifyIcon1.Visible = false;
-                    Application.Exit();
+                    if (e.CloseReason != CloseReason.ApplicationExitCall) Application.Exit();
                 }
                 else
                 {

@@ -257,6 +257,24 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
+        public void J12_WindowsShutdownSavesStore()
+        {
+            Run(() =>
+            {
+                using (Form1 form = Start(this.server, Host("www", "example.com")))
+                {
+                    form.AppProperties["IpCheckInterval"] = "24時間";
+                    // Windows の終了時に届く WM_QUERYENDSESSION の後でフォームが閉じられる
+                    object[] message = { Message.Create(form.Handle, 0x11, IntPtr.Zero, IntPtr.Zero) };
+                    typeof(Form1).GetMethod("WndProc", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, message);
+                    form.Close();
+
+                    Assert.Equal("24時間", Utils.GetAppDbFromXml().Tables["AppProperties"].Rows[0]["IpCheckInterval"]);
+                }
+            });
+        }
+
+        [Fact]
         public void J13_CloseHidesToTrayAndOpenShowsAgain()
         {
             Run(() =>

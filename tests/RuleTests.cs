@@ -1,6 +1,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using BelvaTo;
 using BelvaTo.Common;
@@ -41,10 +46,35 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void GetIPAddress_ReturnsCallerAddressOrEmptyWhenNothingAnswers()
+        public async Task GetIPAddress_ReturnsCallerAddressOrEmptyWhenNothingAnswers()
         {
             Assert.Equal("127.0.0.1", Utils.GetIPAddress("localhost", this.server.IpPort));
             Assert.Equal(string.Empty, Utils.GetIPAddress("localhost", StandIn.FreePort()));
+
+            // 応答が2回に分かれて届いても、行の終わりまで読む
+            TcpListener split = new TcpListener(IPAddress.Loopback, 0);
+            split.Start();
+            Task sending = Task.Run(() =>
+            {
+                using (TcpClient client = split.AcceptTcpClient())
+                {
+                    client.GetStream().Write(Encoding.ASCII.GetBytes("IPV4: 12"), 0, 8);
+                    Thread.Sleep(300);
+                    client.GetStream().Write(Encoding.ASCII.GetBytes("7.0.0.1\n"), 0, 8);
+                }
+            });
+            Assert.Equal("127.0.0.1", Utils.GetIPAddress("localhost", ((IPEndPoint)split.LocalEndpoint).Port));
+            await sending;
+            split.Stop();
+
+            // 接続を受けても何も返さないサーバーでは、待ち続けずに空文字列を返す
+            TcpListener silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            Task<string> answer = Task.Run(() => Utils.GetIPAddress("localhost", ((IPEndPoint)silent.LocalEndpoint).Port));
+            bool answered = await Task.WhenAny(answer, Task.Delay(TimeSpan.FromSeconds(15))) == answer;
+            silent.Stop();
+            Assert.True(answered);
+            Assert.Equal(string.Empty, await answer);
         }
 
         [Fact]

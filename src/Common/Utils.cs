@@ -113,7 +113,7 @@ namespace BelvaTo.Common
                     readLength = NetStream.Read(buf, 0, buf.Length);
                     responseMessage.AppendFormat("{0}", Encoding.UTF8.GetString(buf, 0, readLength));
                 }
-                while (NetStream.DataAvailable);
+                while (readLength > 0 && (NetStream.DataAvailable || !responseMessage.ToString().EndsWith(this.LineFeedString)));
 
                 string[] arrayGetLines = System.Text.RegularExpressions.Regex.Split(responseMessage.ToString(), this.LineFeedString);
                 foreach (var item in arrayGetLines)
@@ -171,8 +171,8 @@ namespace BelvaTo.Common
         private StreamWriter Writer { get; set; }
         private StreamReader Reader { get; set; }
         public string LineFeedString { get; set; }
-        public int ReadTimeOut { get; set; }
-        public int WriteTimeOut { get; set; }
+        public int ReadTimeOut { get { return this.NetStream.ReadTimeout; } set { this.NetStream.ReadTimeout = value; } }
+        public int WriteTimeOut { get { return this.NetStream.WriteTimeout; } set { this.NetStream.WriteTimeout = value; } }
     }
 
     public class DiceResponse
