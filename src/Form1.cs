@@ -202,7 +202,7 @@ namespace BelvaTo
             foreach (DataRow r in this.GetHostList(string.Empty))
             {
                 this.dataGridView1.Rows.Add(new Object[] {
-                        Convert.ToBoolean(r["IsActive"])==true,
+                        Convert.ToBoolean(r["IsActive"]),
                         r["SubDomain"] != DBNull.Value? string.Format("{0}.{1}", r["SubDomain"], r["Domain"]):r["Domain"].ToString(),
                         r["LastUpdatedIp"] != DBNull.Value?r["LastUpdatedIp"].ToString():string.Empty,
                         string.Format("{0:G}", r["LastUpdatedDate"]),
@@ -359,8 +359,6 @@ namespace BelvaTo
         /// <param name="state"></param>
         private void RunAllByTimer(object state)
         {
-            string currIpAddress = this.AppProperties["LatestLocalIpAddress"].ToString();
-
             this.Invoke(new ControlAccessibleDelegate(DisableAllFunctionKey));
             this.Invoke(new ControlAccessibleDelegate(this.Update));
             // Backgroundで実行中は起動しない
