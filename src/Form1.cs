@@ -452,7 +452,7 @@ namespace BelvaTo
                 // HostListテーブルのデータを更新
                 foreach (DataRow r in AppDbFromXml.Tables["HostList"].Select(string.Format("HostName = '{0}'", row["HostName"])))
                 {
-                    r["LastUpdatedIp"] = dr.Code == 0 ? updatingIp : row["LastUpdatedIp"].ToString();
+                    r["LastUpdatedIp"] = dr.Code == (int)Defines.ResponseEnum.CommandSuccessful ? updatingIp : row["LastUpdatedIp"].ToString();
                     r["LastUpdatedDate"] = updatedTime;
                     r["LastMessage"] = dr.Message;
                 }
@@ -466,14 +466,14 @@ namespace BelvaTo
                     {
                         if (gridRow.Cells[1].Value.ToString() == row["HostName"].ToString())
                         {
-                            gridRow.Cells[2].Value = dr.Code == 0 ? updatingIp : row["LastUpdatedIp"].ToString();
+                            gridRow.Cells[2].Value = dr.Code == (int)Defines.ResponseEnum.CommandSuccessful ? updatingIp : row["LastUpdatedIp"].ToString();
                             gridRow.Cells[3].Value = string.Format("{0:G}", updatedTime);
                             gridRow.Cells[4].Value = dr.Message;
                         }
                     }
                 }));
 
-                if (dr.Code == 0)
+                if (dr.Code == (int)Defines.ResponseEnum.CommandSuccessful)
                 {
                     this.backgroundWorker1.ReportProgress(0, string.Format("[{0}] を更新しました（{1:G}）", row["HostName"], DateTime.Now));
                     Logger.Write(Logger.LogLevel.Info, string.Format("[{0}] を更新しました（{1:G}）", row["HostName"], DateTime.Now));

@@ -38,8 +38,8 @@ namespace BelvaTo.Tests
             info.Domain = "example.org";
             DiceResponse notHeld = client.RunCommand("localhost", this.server.UpdatePort, info);
 
-            Assert.Equal(2, wrongPassword.Code);
-            Assert.Equal(6, notHeld.Code);
+            Assert.Equal((int)Defines.ResponseEnum.LoginError, wrongPassword.Code);
+            Assert.Equal((int)Defines.ResponseEnum.NotFound, notHeld.Code);
             Assert.StartsWith("006 ", notHeld.Message);
             Assert.Empty(this.server.TakeRecords());
             Assert.True(client.RunCommand("localhost", StandIn.FreePort(), info).Code < 0);
