@@ -1024,9 +1024,7 @@ namespace BelvaTo
             this.編集ToolStripMenuItem.Enabled = false;
             this.編集ToolStripMenuItem.Image = global::BelvaTo.Properties.Resources.EditTableHS;
             this.編集ToolStripMenuItem.Name = "編集ToolStripMenuItem";
-            this.編集ToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((((System.Windows.Forms.Keys.LButton | System.Windows.Forms.Keys.MButton)
-                        | System.Windows.Forms.Keys.Back)
-                        | System.Windows.Forms.Keys.Control)));
+            this.編集ToolStripMenuItem.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Enter | System.Windows.Forms.Keys.Control)));
             this.編集ToolStripMenuItem.Size = new System.Drawing.Size(172, 22);
             this.編集ToolStripMenuItem.Text = "編集(&E)";
             this.編集ToolStripMenuItem.Click += new System.EventHandler(this.編集ToolStripMenuItem_Click);
