@@ -63,8 +63,6 @@ namespace BelvaTo.Common
                 Writer = new StreamWriter(NetStream);
                 Reader = new StreamReader(NetStream);
                 LineFeedString = "\r\n";        //改行文字
-                ReadTimeOut = NetStream.ReadTimeout;
-                WriteTimeOut = NetStream.WriteTimeout;
             }
             catch (Exception ex)
             {
@@ -111,7 +109,7 @@ namespace BelvaTo.Common
                 {
                     // レスポンスデータ分ループ
                     readLength = NetStream.Read(buf, 0, buf.Length);
-                    responseMessage.AppendFormat("{0}", Encoding.UTF8.GetString(buf, 0, readLength));
+                    responseMessage.Append(Encoding.UTF8.GetString(buf, 0, readLength));
                 }
                 while (readLength > 0 && (NetStream.DataAvailable || !responseMessage.ToString().EndsWith(this.LineFeedString)));
 
