@@ -36,12 +36,12 @@ namespace BelvaTo
         public string SelectedHostName { set; get; }
 
         /// <summary>
-        /// _isStarted
+        /// 起動処理 (最初の表示) が終わったかどうか
         /// </summary>
         bool _isStarted { set; get; }
 
         /// <summary>
-        /// _currentSize
+        /// 前回のサイズ変更時のフォームのサイズ
         /// </summary>
         Size _currentSize { set; get; }
 
