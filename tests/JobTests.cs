@@ -13,7 +13,7 @@ using static BelvaTo.Tests.Ui;
 namespace BelvaTo.Tests
 {
     /// <summary>
-    /// 利用者が行う操作 (../shared/SCOPE.md の J1〜J14) を Form1 から通して確かめる
+    /// 利用者が行う操作を Form1 から通して確かめる
     /// </summary>
     [Collection("DDNS")]
     public class JobTests
@@ -27,7 +27,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J1_StartListsHostsOfStore()
+        public void StartListsHostsOfStore()
         {
             Run(() =>
             {
@@ -39,7 +39,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J2_IpCheckShowsAddressInStatusBar()
+        public void IpCheckShowsAddressInStatusBar()
         {
             Run(() =>
             {
@@ -51,7 +51,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J3_StartUpdatesEveryActiveHost()
+        public void StartUpdatesEveryActiveHost()
         {
             Run(() =>
             {
@@ -64,7 +64,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J4_RunAllUpdatesEveryActiveHost()
+        public void RunAllUpdatesEveryActiveHost()
         {
             Run(() =>
             {
@@ -85,7 +85,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J5_RunOneUpdatesOnlySelectedHost()
+        public void RunOneUpdatesOnlySelectedHost()
         {
             Run(() =>
             {
@@ -102,7 +102,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J6_AddPutsHostInGridAndStore()
+        public void AddPutsHostInGridAndStore()
         {
             Run(() =>
             {
@@ -127,7 +127,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J7_EditChangesHostInPlace()
+        public void EditChangesHostInPlace()
         {
             Run(() =>
             {
@@ -155,7 +155,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J8_DeleteRemovesSelectedHost()
+        public void DeleteRemovesSelectedHost()
         {
             Run(() =>
             {
@@ -171,7 +171,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J9_UntickingActiveDisablesHost()
+        public void UntickingActiveDisablesHost()
         {
             Run(() =>
             {
@@ -185,7 +185,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J10_EnvStoresIntervalAndRearmsTimer()
+        public void EnvStoresIntervalAndRearmsTimer()
         {
             Run(() =>
             {
@@ -206,7 +206,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J11_InfoShowsProductNameAndVersion()
+        public void InfoShowsProductNameAndVersion()
         {
             Run(() =>
             {
@@ -228,7 +228,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J12_ExitAsksThenSavesStoreAndExits()
+        public void ExitAsksThenSavesStoreAndExits()
         {
             Run(() =>
             {
@@ -257,7 +257,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J12_WindowsShutdownSavesStore()
+        public void WindowsShutdownSavesStore()
         {
             Run(() =>
             {
@@ -275,7 +275,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J13_CloseHidesToTrayAndOpenShowsAgain()
+        public void CloseHidesToTrayAndOpenShowsAgain()
         {
             Run(() =>
             {
@@ -292,7 +292,7 @@ namespace BelvaTo.Tests
         }
 
         [Fact]
-        public void J14_LoggerAppendsToLogDat()
+        public void LoggerAppendsToLogDat()
         {
             string path = Path.Combine(Environment.CurrentDirectory, "log.dat");
             File.Delete(path);
